@@ -1,0 +1,110 @@
+using UnityEngine;
+
+/// <summary>
+/// Walks the parent through the TravelPoint children of pointsHolder in order, and chases the
+/// player while it stays in the trigger.
+/// </summary>
+public class EnemyPoints : MonoBehaviour
+{
+    public float speed;
+    public GameObject[] points;
+    private int posInPointsArr;
+    private int posInPoints;
+    private float y;
+    public Transform desiredPoint;
+    private GameController gc;
+    private bool playerAggro;
+    public GameObject pointsHolder;
+    private SoundController sc;
+    private Rigidbody parentRB;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        y = gameObject.transform.position.y;
+        gc = GameObject.Find("Controller").GetComponent<GameController>();
+        sc = GameObject.FindGameObjectWithTag("SoundController").GetComponent<SoundController>();
+        // Holds at most 20 points; a twenty-first TravelPoint child would run past the end of the
+        // array.
+        points = new GameObject[20];
+        parentRB = gameObject.transform.parent.gameObject.GetComponent<Rigidbody>();
+        // Kinematic on patrol so physics does not push the bear off its path; the chase switches
+        // it back to dynamic.
+        parentRB.isKinematic = true;
+        foreach (Transform point in pointsHolder.transform)
+        {
+            if(point.gameObject.CompareTag("TravelPoint"))
+            {
+                points[posInPointsArr] = point.gameObject;
+                posInPointsArr += 1;
+            }
+        }
+        NextPoint();
+    }
+
+    // Update is called once per frame
+    void FixedUpdate()
+    {
+        if (!gc.isPaused)
+        {
+            if (!playerAggro)
+            {
+                Vector3 desiredPoint = new Vector3(this.desiredPoint.transform.position.x, y, this.desiredPoint.gameObject.transform.position.z);
+                gameObject.transform.parent.transform.LookAt(new Vector3(this.desiredPoint.transform.position.x, gameObject.transform.position.y, this.desiredPoint.transform.position.z));
+                gameObject.transform.parent.transform.position = Vector3.MoveTowards(gameObject.transform.parent.transform.position, desiredPoint, speed * Time.deltaTime);
+
+
+
+                // Exact float equality works because MoveTowards lands exactly on the target once
+                // the remaining distance is less than one step.
+                if (gameObject.transform.parent.transform.position.x == this.desiredPoint.position.x && gameObject.transform.parent.transform.position.z == this.desiredPoint.position.z)
+                {
+                    NextPoint();
+
+
+                }
+            }
+        }
+    }
+    private void OnTriggerEnter(Collider other)
+    {
+        if(other.CompareTag("Player"))
+        {
+            sc.bearAggroPlay();
+        }
+    }
+    private void OnTriggerStay(Collider other)
+    {
+        if(!gc.isPaused)
+        {
+            if (other.gameObject.CompareTag("Player"))
+            {
+                parentRB.isKinematic = false;
+                playerAggro = true;
+                GameObject tempObj = other.gameObject;
+                Vector3 desiredPoint = new Vector3(tempObj.transform.position.x, gameObject.transform.position.y, tempObj.gameObject.transform.position.z);
+                gameObject.transform.parent.transform.LookAt(new Vector3(tempObj.transform.position.x, gameObject.transform.position.y, tempObj.transform.position.z));
+                gameObject.transform.parent.transform.position = Vector3.MoveTowards(gameObject.transform.parent.transform.position, desiredPoint, speed * Time.deltaTime);
+            }
+        }
+    }
+    private void OnTriggerExit(Collider other)
+    {
+        if(other.gameObject.CompareTag("Player"))
+        {
+            playerAggro = false;
+            parentRB.isKinematic = true;
+        }
+    }
+    void NextPoint()
+    {
+        desiredPoint = points[posInPoints].transform;
+
+        posInPoints += 1;
+
+        // Wraps to the first point after the last one found, for example 3 points give the order
+        // 0, 1, 2, 0.
+        if (posInPoints > 19 || posInPoints >= posInPointsArr)
+            posInPoints = 0;
+    }
+}

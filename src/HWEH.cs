@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A trigger on the player that tracks one nearby beaver; the F key plays the animation and scares
+/// that beaver.
+/// </summary>
+public class HWEH : MonoBehaviour
+{
+    private List<BeaverMove> beaves = new List<BeaverMove>();
+    private PlayerController pc;
+    private bool toScreech;
+    public GameObject activeBeaver;
+    public SoundController sc;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        sc = GameObject.FindGameObjectWithTag("SoundController").GetComponent<SoundController>();
+        pc = gameObject.GetComponentInParent<PlayerController>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.F))
+        {
+            pc.playerAnim.SetTrigger("QuakNow");
+            screech();
+        }
+    }
+
+    void screech()
+    {
+        
+        if(activeBeaver != null)
+        {
+            activeBeaver.GetComponent<BeaverMove>().quacked();
+            sc.beaverScaredPlay();
+        }
+        sc.honkPlay();
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if(other.gameObject.CompareTag("Beaver"))
+        {
+            // Keeps only the first beaver; others that come in are ignored until it leaves.
+            if(activeBeaver == null)
+                activeBeaver = other.gameObject;
+        }
+    }
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.gameObject.CompareTag("Beaver"))
+        {
+            // Any beaver leaving clears the slot, even one that was not the tracked beaver.
+            if (activeBeaver != null)
+                activeBeaver = null;
+        }
+    }
+}
