@@ -318,4 +318,74 @@ public class GameTests
         Keys("", "");
         Assert.Null(Beaver);
     }
+
+    [Fact]
+    public void TheLeftKeyMovesOnlyFromControls()
+    {
+        foreach ((string key, string lit) in new[] { ("A", "PlayHL"), ("S", "CreditsHL"), ("LeftArrow", "CreditsHL"), ("S", "QuitHL"), ("A", "QuitHL") })
+        {
+            Keys(key);
+            Assert.Equal(lit, Lit());
+        }
+    }
+
+    [Fact]
+    public void NothingIsLiftedOutOfReachAndNothingIsBuiltFromTheWrongItem()
+    {
+        Level();
+        Keys("E");
+        Assert.True(Held == null);
+        Assert.Equal(10, Player.speed);
+        Keys("W *10", "E");
+        ToBridge();
+        Assert.Equal(0, Bridge.cPlanks);
+        Assert.Equal(pickUpType.ice, Held.GetComponent<PickUp>().type);
+        Keys("E");
+        FetchWood();
+        ToIgloo();
+        Assert.Equal(0, Igloo.cBlocks);
+        Assert.Equal(pickUpType.wood, Held.GetComponent<PickUp>().type);
+        for (int i = 0; i < 3; i++) Bridge.addPlank();
+        ToBridge();
+        Assert.Equal(3, Bridge.cPlanks);
+        Assert.Equal(pickUpType.wood, Held.GetComponent<PickUp>().type);
+    }
+
+    [Fact]
+    public void TheTreeGivesNothingToAWalkOrWhileItsWoodStillLies()
+    {
+        Level();
+        Place("Player", 0, 0.5f, 4);
+        Keys("W *20");
+        Place("Player", 0, 0.5f, 4);
+        Keys("Space", "W *25", "*50");
+        Place("Player", 0, 0.5f, 4);
+        Keys("Space", "W *25", "*50");
+        Assert.Single(Tagged("Pickup"), p => p.GetComponent<PickUp>().type == pickUpType.wood);
+        Assert.Single(output.ToString().Split('\n'), l => l == "sound: hitTree");
+    }
+
+    [Fact]
+    public void QuacksOnlyHonkWithoutABeaverAndClearTheSpawnAndAFinishedBridgeLosesNoPlank()
+    {
+        Level();
+        Keys("F");
+        Assert.Contains("sound: honk", output.ToString());
+        Assert.DoesNotContain("beaverScared", output.ToString());
+        Keys("*505");
+        GameObject beaver = Beaver;
+        Place("Player", 0, 0.5f, -13);
+        Keys("", "F", "");
+        Assert.True(beaver == null);
+        Place("Player", 0, 0.5f, 0);
+        Bridge.addPlank();
+        Keys("*600");
+        Assert.True(Beaver.GetComponent<BeaverMove>().isThere);
+        Bridge.addPlank();
+        Bridge.addPlank();
+        Keys("*350");
+        Assert.Equal(3, Bridge.cPlanks);
+        Assert.DoesNotContain("beaverSteal", output.ToString());
+        Assert.Null(Beaver);
+    }
 }

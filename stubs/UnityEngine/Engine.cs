@@ -11,7 +11,7 @@ namespace UnityEngine
     public static class Engine
     {
         public static List<GameObject> objects = new List<GameObject>();
-        public static int frame;
+        static int frame;
         public static bool quit;
         public static float time => frame * Time.deltaTime;
         internal static int scene;
