@@ -49,8 +49,8 @@ namespace UnityEngine
 
         static float Axis(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
         static List<BoxCollider> Boxes() => Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<BoxCollider>()).ToList();
-        static bool Overlap(BoxCollider a, BoxCollider b, int axes) =>
-            Enumerable.Range(0, 3).Where(i => i != axes).All(i => Axis(a.min, i) < Axis(b.max, i) - skin && Axis(b.min, i) < Axis(a.max, i) - skin);
+        static bool Overlap(BoxCollider a, BoxCollider b, int skippedAxis) =>
+            Enumerable.Range(0, 3).Where(i => i != skippedAxis).All(i => Axis(a.min, i) < Axis(b.max, i) - skin && Axis(b.min, i) < Axis(a.max, i) - skin);
 
         /// <summary>True when the ray enters a box within maxDistance; a box it starts inside does not count.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
