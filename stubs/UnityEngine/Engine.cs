@@ -108,7 +108,7 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => Engine.held.Contains(key);
 
         static float Axis(KeyCode plus, KeyCode plusArrow, KeyCode minus, KeyCode minusArrow) =>
-            System.Math.Clamp((GetKey(plus) || GetKey(plusArrow) ? 1 : 0) - (GetKey(minus) || GetKey(minusArrow) ? 1 : 0), -1, 1);
+            (GetKey(plus) || GetKey(plusArrow) ? 1 : 0) - (GetKey(minus) || GetKey(minusArrow) ? 1 : 0);
 
         public static float GetAxis(string axisName) => axisName == "Vertical"
             ? Axis(KeyCode.W, KeyCode.UpArrow, KeyCode.S, KeyCode.DownArrow)
