@@ -36,11 +36,23 @@ public class GameTests
     static GameController Controller => Get<GameController>("Controller");
     static GameObject Beaver => Tagged("Beaver").FirstOrDefault();
 
-    // Jumps into the tree, then picks up the wood it dropped.
-    static void FetchWood()
+    // A jump into the tree or the ice rock from a few units away, then a second to land.
+    static void HitTree()
     {
         Place("Player", 0, 0.5f, 4);
         Keys("Space", "W *25", "*50");
+    }
+
+    static void HitRock()
+    {
+        Place("Player", 8, 0.5f, -2);
+        Keys("Space", "W *20", "*50");
+    }
+
+    // Jumps into the tree, then picks up the wood it dropped.
+    static void FetchWood()
+    {
+        HitTree();
         Place("Player", 0, 0.5f, 6.5f);
         Keys("E");
     }
@@ -190,8 +202,7 @@ public class GameTests
         Keys("*50");
         Assert.True(At("Player").z < 4);
         Assert.Single(Tagged("Pickup"), p => p.GetComponent<PickUp>().type == pickUpType.wood);
-        Place("Player", 8, 0.5f, -2);
-        Keys("Space", "W *20", "*50");
+        HitRock();
         Assert.Contains("sound: hitIce", output.ToString());
         Assert.Null(GameObject.Find("IceRock"));
         Assert.Single(Tagged("Pickup"), p => p.transform.position.x == 8);
@@ -222,8 +233,7 @@ public class GameTests
         Keys("W *10", "E");
         ToIgloo();
         Assert.Equal(1, Igloo.cBlocks);
-        Place("Player", 8, 0.5f, -2);
-        Keys("Space", "W *20", "*50");
+        HitRock();
         Place("Player", 8, 0.5f, 0.5f);
         Keys("E");
         ToIgloo();
@@ -357,10 +367,8 @@ public class GameTests
         Level();
         Place("Player", 0, 0.5f, 4);
         Keys("W *20");
-        Place("Player", 0, 0.5f, 4);
-        Keys("Space", "W *25", "*50");
-        Place("Player", 0, 0.5f, 4);
-        Keys("Space", "W *25", "*50");
+        HitTree();
+        HitTree();
         Assert.Single(Tagged("Pickup"), p => p.GetComponent<PickUp>().type == pickUpType.wood);
         Assert.Single(output.ToString().Split('\n'), l => l == "sound: hitTree");
     }
