@@ -9,6 +9,7 @@ public class HWEH : MonoBehaviour
 {
     private List<BeaverMove> beaves = new List<BeaverMove>();
     private PlayerController pc;
+    private GameController gc;
     private bool toScreech;
     public GameObject activeBeaver;
     public SoundController sc;
@@ -18,12 +19,13 @@ public class HWEH : MonoBehaviour
     {
         sc = GameObject.FindGameObjectWithTag("SoundController").GetComponent<SoundController>();
         pc = gameObject.GetComponentInParent<PlayerController>();
+        gc = GameObject.Find("Controller").GetComponent<GameController>();
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.F))
+        if (!gc.isPaused && Input.GetKeyDown(KeyCode.F))
         {
             pc.playerAnim.SetTrigger("QuakNow");
             screech();
@@ -54,8 +56,8 @@ public class HWEH : MonoBehaviour
     {
         if (other.gameObject.CompareTag("Beaver"))
         {
-            // Any beaver leaving clears the slot, even one that was not the tracked beaver.
-            if (activeBeaver != null)
+            // Only the tracked beaver leaving clears the slot.
+            if (activeBeaver == other.gameObject)
                 activeBeaver = null;
         }
     }
