@@ -27,10 +27,9 @@ public class EnemyFollow : MonoBehaviour
         {
             if (other.gameObject.CompareTag("Player"))
             {
-                GameObject tempObj = other.gameObject;
                 // The target keeps this trigger's own y, so the parent moves only horizontally.
-                Vector3 desiredPoint = new Vector3(tempObj.transform.position.x, gameObject.transform.position.y, tempObj.gameObject.transform.position.z);
-                gameObject.transform.parent.transform.LookAt(new Vector3(tempObj.transform.position.x, gameObject.transform.position.y, tempObj.transform.position.z));
+                Vector3 desiredPoint = new Vector3(other.transform.position.x, gameObject.transform.position.y, other.transform.position.z);
+                gameObject.transform.parent.transform.LookAt(new Vector3(other.transform.position.x, gameObject.transform.position.y, other.transform.position.z));
                 gameObject.transform.parent.transform.position = Vector3.MoveTowards(gameObject.transform.parent.transform.position, desiredPoint, speed * Time.deltaTime);
             }
         }

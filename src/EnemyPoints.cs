@@ -81,9 +81,8 @@ public class EnemyPoints : MonoBehaviour
             {
                 parentRB.isKinematic = false;
                 playerAggro = true;
-                GameObject tempObj = other.gameObject;
-                Vector3 desiredPoint = new Vector3(tempObj.transform.position.x, gameObject.transform.position.y, tempObj.gameObject.transform.position.z);
-                gameObject.transform.parent.transform.LookAt(new Vector3(tempObj.transform.position.x, gameObject.transform.position.y, tempObj.transform.position.z));
+                Vector3 desiredPoint = new Vector3(other.transform.position.x, gameObject.transform.position.y, other.transform.position.z);
+                gameObject.transform.parent.transform.LookAt(new Vector3(other.transform.position.x, gameObject.transform.position.y, other.transform.position.z));
                 gameObject.transform.parent.transform.position = Vector3.MoveTowards(gameObject.transform.parent.transform.position, desiredPoint, speed * Time.deltaTime);
             }
         }
