@@ -49,15 +49,15 @@ public class EnemyPoints : MonoBehaviour
         {
             if (!playerAggro)
             {
-                Vector3 desiredPoint = new Vector3(this.desiredPoint.transform.position.x, y, this.desiredPoint.gameObject.transform.position.z);
-                gameObject.transform.parent.transform.LookAt(new Vector3(this.desiredPoint.transform.position.x, gameObject.transform.position.y, this.desiredPoint.transform.position.z));
-                gameObject.transform.parent.transform.position = Vector3.MoveTowards(gameObject.transform.parent.transform.position, desiredPoint, speed * Time.deltaTime);
+                Vector3 target = new Vector3(desiredPoint.transform.position.x, y, desiredPoint.gameObject.transform.position.z);
+                gameObject.transform.parent.transform.LookAt(new Vector3(desiredPoint.transform.position.x, gameObject.transform.position.y, desiredPoint.transform.position.z));
+                gameObject.transform.parent.transform.position = Vector3.MoveTowards(gameObject.transform.parent.transform.position, target, speed * Time.deltaTime);
 
 
 
                 // Exact float equality works because MoveTowards lands exactly on the target once
                 // the remaining distance is less than one step.
-                if (gameObject.transform.parent.transform.position.x == this.desiredPoint.position.x && gameObject.transform.parent.transform.position.z == this.desiredPoint.position.z)
+                if (gameObject.transform.parent.transform.position.x == desiredPoint.position.x && gameObject.transform.parent.transform.position.z == desiredPoint.position.z)
                 {
                     NextPoint();
 
@@ -81,9 +81,9 @@ public class EnemyPoints : MonoBehaviour
             {
                 parentRB.isKinematic = false;
                 playerAggro = true;
-                Vector3 desiredPoint = new Vector3(other.transform.position.x, gameObject.transform.position.y, other.transform.position.z);
+                Vector3 target = new Vector3(other.transform.position.x, gameObject.transform.position.y, other.transform.position.z);
                 gameObject.transform.parent.transform.LookAt(new Vector3(other.transform.position.x, gameObject.transform.position.y, other.transform.position.z));
-                gameObject.transform.parent.transform.position = Vector3.MoveTowards(gameObject.transform.parent.transform.position, desiredPoint, speed * Time.deltaTime);
+                gameObject.transform.parent.transform.position = Vector3.MoveTowards(gameObject.transform.parent.transform.position, target, speed * Time.deltaTime);
             }
         }
     }
