@@ -103,7 +103,7 @@ public class EnemyPoints : MonoBehaviour
 
         // Wraps to the first point after the last one found, for example 3 points give the order
         // 0, 1, 2, 0.
-        if (posInPoints > 19 || posInPoints >= posInPointsArr)
+        if (posInPoints >= points.Length || posInPoints >= posInPointsArr)
             posInPoints = 0;
     }
 }

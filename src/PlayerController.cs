@@ -8,7 +8,7 @@ public class PlayerController : MonoBehaviour
     public Rigidbody body;
 
     public float speed = 10.0f;
-    public Vector3 vel = new Vector3(0.0f, 0.0f, 0.0f);
+    public Vector3 vel = Vector3.zero;
 
     Vector3 jump;
 
